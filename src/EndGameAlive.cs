@@ -33,7 +33,7 @@ public class EndGameAlive : MonoBehaviour {
 				// F is a treasure code, so it is accepted only where the current room holds that
 				// item. The jewel clip plays before the common finale.
 				if ("F".Equals(newInputString)) {
-					if (rooms.haveTreasure("J")) {
+					if (PlayerPrefs.GetInt("Have jewels") == 1) {
 						Voice.addAudioToQueue(finale_audio_jewels);
 					} else {
 						Voice.addAudioToQueue(finale_audio_nojewels);
