@@ -72,6 +72,7 @@ public class BeginGame : MonoBehaviour {
 					string currRoom = rooms.getCurrRoomString();
 					if (!previousRoom.Equals(currRoom)) {
 						badKeyPresses = 0;
+						loadEndingNext = false;
 						if ("V".Equals(currRoom))
 						{
 							// The vault scene loads only once queued speech has finished, so the
@@ -113,6 +114,7 @@ public class BeginGame : MonoBehaviour {
 						num3Warnings++;
 						rooms.returnToEntrance();
 						badKeyPresses = 0;
+						loadEndingNext = false;
 					}
 				} else if ("E".Equals(rooms.getCurrRoomString()) ||
 				           ("C".Equals(rooms.getCurrRoomString()) && rooms.isFirstTimeIn())) {
