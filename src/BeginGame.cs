@@ -57,8 +57,7 @@ public class BeginGame : MonoBehaviour {
 			Voice.stopAllAudio();
 			timeWithoutInput = 0;
 
-			string newInputString = string.Empty;
-			newInputString = Input.inputString.ToUpper();
+			string newInputString = Input.inputString.ToUpper();
 
 			if ("I".Equals(newInputString)) {
 				Voice.addAudioToQueue(instructions);

@@ -27,8 +27,7 @@ public class EndGameAlive : MonoBehaviour {
 	void Update () {
 		if (Input.inputString != null && Input.inputString != string.Empty) {
 			Voice.stopAllAudio();
-			string newInputString = string.Empty;
-			newInputString = Input.inputString.ToUpper();
+			string newInputString = Input.inputString.ToUpper();
 			if (rooms.isValidLink(newInputString)) {
 				// F is a treasure code, so it is accepted only where the current room holds that
 				// item. The jewel clip plays before the common finale.

@@ -24,8 +24,7 @@ public class EndGameDead : MonoBehaviour {
 	void Update () {
 		if (Input.inputString != null && Input.inputString != string.Empty) {
 			Voice.stopAllAudio();
-			string newInputString = string.Empty;
-			newInputString = Input.inputString.ToUpper();
+			string newInputString = Input.inputString.ToUpper();
 			// isValidLink runs first, so other keys can still move rooms or pick up items. Only F
 			// plays the finale.
 			if (rooms.isValidLink(newInputString) && "F".Equals(newInputString)) {
