@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Drives the game as the host does, one job a test, and reads what was spoken and shown.
+/// Drives the game as the host does, one feature a test, and reads what was spoken and shown.
 /// </summary>
 public class GameTests {
 
